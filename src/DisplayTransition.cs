@@ -41,6 +41,7 @@ public class DisplayTransition : Displayable
     /// </summary>
     public void FinishCounting()
     {
+        counting = false;
         FadeOut();
         if(onFinishCountDown != null)
         {
@@ -54,5 +55,6 @@ public class DisplayTransition : Displayable
         uiText_Title.text = str;
         // Each call restarts the countdown at 3 seconds.
         timer = 3f;
+        counting = true;
     }
 }
