@@ -90,7 +90,9 @@ public class CategoryMode : ModeBehavior
                 if (existingCategory != null)
                 {
                     existingCategory.amount++;
-                    currentCategories.Add(existingCategory);
+                    // Each category is asked once, for all of its elements.
+                    if (!currentCategories.Contains(existingCategory))
+                        currentCategories.Add(existingCategory);
                 }
             }
         }
