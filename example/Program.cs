@@ -296,11 +296,19 @@ public class Game
         return panel;
     }
 
+    /// <summary>
+    /// A white image with its label as a child, the look of every button.
+    /// </summary>
+    static GameObject Labelled(string name, Transform parent, string label, float width, float x, float y)
+    {
+        Image image = Picture(name, parent, Color.white, width, 60, x, y);
+        Label(name + "Label", image.transform, label);
+        return image.gameObject;
+    }
+
     static Button ButtonTo(string name, Transform parent, string label, float x, float y, params UnityAction[] calls)
     {
-        Image image = Picture(name, parent, Color.white, 200, 60, x, y);
-        Label(name + "Label", image.transform, label);
-        Button button = image.gameObject.AddComponent<Button>();
+        Button button = Labelled(name, parent, label, 200, x, y).AddComponent<Button>();
         foreach (UnityAction call in calls)
             button.onClick.AddListener(call);
         return button;
@@ -308,18 +316,14 @@ public class Game
 
     static void Switch(string name, Transform parent, string label, Displayable show, Displayable hide)
     {
-        Image image = Picture(name, parent, Color.white, 200, 60, 0, -200);
-        Label(name + "Label", image.transform, label);
-        DisplayButton button = image.gameObject.AddComponent<DisplayButton>();
+        DisplayButton button = Labelled(name, parent, label, 200, 0, -200).AddComponent<DisplayButton>();
         button.showTarget = show;
         button.hideTarget = hide;
     }
 
     static void ModeButton(string name, Transform parent, Mode mode, string title, string description)
     {
-        Image image = Picture(name, parent, Color.white, 300, 60, 0, 100 - 80 * (int)mode);
-        Label(name + "Label", image.transform, title);
-        SelectModeButton button = image.gameObject.AddComponent<SelectModeButton>();
+        SelectModeButton button = Labelled(name, parent, title, 300, 0, 100 - 80 * (int)mode).AddComponent<SelectModeButton>();
         button.mode = mode;
         button.title = title;
         button.description = description;
