@@ -73,6 +73,14 @@ public class CategoryMode : ModeBehavior
 
         uiText_Feedback.text = "";
 
+        // A document with nothing to find in this mode is done at once, as after its last
+        // category.
+        if (currentCategories.Count == 0)
+        {
+            locked = true;
+            InvokeGoToNextDocument();
+            return;
+        }
         UpdateCategory();
     }
     void GetCategories()

@@ -44,6 +44,12 @@ public class ModeBehavior : MonoBehaviour
 
         MainCanvas.Instance.displayGrid.InitProgressBar();
 
+        // With no document for this mode in the chapter, the results follow at once.
+        if (DocumentCount == 0)
+        {
+            DisplayScore.Instance.Display(mode);
+            return;
+        }
         ShowCurrentDocument();
     }
 

@@ -125,6 +125,11 @@ public class ZoneGenerator : MonoBehaviour
 
         Texture2D base_Texture = (Texture2D)base_image.mainTexture;
         Texture2D mask_Texture = (Texture2D)mask_image.mainTexture;
+        // The previous run's texture is released before it is replaced.
+        if (texture2D != null)
+        {
+            Destroy(texture2D);
+        }
         texture2D = new Texture2D(base_Texture.width, base_Texture.height);
 
         float aspectRatio = (float)base_Texture.width / (float)base_Texture.height;
@@ -192,13 +197,13 @@ public class ZoneGenerator : MonoBehaviour
 
                     if (CompareColors(targetColor, baseColor))
                     {
-                        // Zero marks an unset start, which is replaced by the first match.
-                        if (zone.initX == 0)
+                        // No pixel yet marks an unset start, which is set by the first match.
+                        if (zone.pixels.Count == 0)
                         {
                             zone.initX = k;
                         }
 
-                        if (zone.initY == 0)
+                        if (zone.pixels.Count == 0)
                         {
                             zone.initY = j;
                         }
@@ -206,6 +211,8 @@ public class ZoneGenerator : MonoBehaviour
 
                         if (k < zone.initX)
                         {
+                            // Pixels seen before lie that much farther from the new start.
+                            zone.width += zone.initX - k;
                             zone.initX = k;
                         }
 
@@ -237,8 +244,8 @@ public class ZoneGenerator : MonoBehaviour
                 }
             }
 
-            // Both starts still at zero counts as no matching pixel.
-            if (zone.initX == 0 && zone.initY == 0)
+            // No pixel kept counts as no matching pixel.
+            if (zone.pixels.Count == 0)
             {
                 Debug.Log("didn't find color : " + colorNames[colorIndex]);
                 continue;
@@ -269,7 +276,7 @@ public class ZoneGenerator : MonoBehaviour
 
             Texture2D texture2D = new Texture2D(1, 1);
             texture2D.SetPixel(0, 0, Color.clear);
-            texture2D.Reinitialize(zone.width, zone.height);
+            texture2D.Reinitialize(zone.width + 1, zone.height + 1);
 
             texture2D.filterMode = FilterMode.Point;
 
@@ -298,7 +305,9 @@ public class ZoneGenerator : MonoBehaviour
 
             texture2D.Apply();
 
-            Rect rect = new Rect(0, 0, zone.width, zone.height);
+            Rect rect = new Rect(0, 0, zone.width + 1, zone.height + 1);
+            // Nothing keeps the zone's texture, so it is released here.
+            Destroy(texture2D);
 
             mask_image.gameObject.SetActive(false);
             // The zone is moved under the base image only after its position and size are set.

@@ -29,6 +29,13 @@ namespace UnityEngine
             return Engine.Instantiate(original, parent);
         }
 
+        /// <summary>
+        /// Nothing here lives outside the managed heap, so there is nothing to free.
+        /// </summary>
+        public static void Destroy(Object obj)
+        {
+        }
+
         public static T FindObjectOfType<T>() where T : Object
         {
             foreach (GameObject go in Engine.SceneObjects(true))

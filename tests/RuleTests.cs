@@ -36,7 +36,7 @@ public class RuleTests
     }
 
     [Fact]
-    public void ZonesTakeMaskPixelsWithinTheColourThresholdAndNearlyOpaque()
+    public void ZonesBoxEveryMaskPixelWithinTheColourThresholdAndNearlyOpaque()
     {
         // The mask's red is off by 10 of 255, its blue is at alpha 200 of 255 and its green is
         // off by 25 of 255: only the red zone is made.
@@ -46,5 +46,17 @@ public class RuleTests
         Assert.Contains("CategoryCount: 1 / 3", screen);
         Assert.Contains("Zone : 1 takes no click", game.Do("click Zone : 1"));
         Assert.Contains("Zone : 2 takes no click", game.Do("click Zone : 2"));
+
+        // Le second: the red zone starts in the mask's corner and its upper rows reach farther
+        // left, the blue one's upper rows reach farther left; each box holds all its pixels, here
+        // 60 x 10 at (0, 0) and 40 x 10 at (40, 20) on a document shown 6.67 times larger.
+        screen = game.Do("wait 10", "click ContinueButton", "wait 4", "click Zone : 0");
+        Assert.Contains("Zone : 0: image RGBA(0.000, 1.000, 0.000, 0.500), sprite none, 400x66.67 at (0, 0)", screen);
+        screen = game.Do("click Zone : 1");
+        Assert.Contains("Zone : 1: image RGBA(0.000, 1.000, 0.000, 0.500), sprite none, 266.67x66.67 at (266.67, 133.33)", screen);
+
+        // Le vide has nothing to find in this mode, so it is passed on to the results.
+        screen = game.Do("wait 5", "wait 5");
+        Assert.Contains("ResultsCorrect: 2 / 3", screen);
     }
 }
