@@ -201,10 +201,6 @@ public class ZoneGenerator : MonoBehaviour
                         if (zone.pixels.Count == 0)
                         {
                             zone.initX = k;
-                        }
-
-                        if (zone.pixels.Count == 0)
-                        {
                             zone.initY = j;
                         }
 
