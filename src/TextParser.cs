@@ -19,8 +19,6 @@ public class TextParser : MonoBehaviour
     }
     public void Load()
     {
-        string fullname = targetAsset.name + ".csv";
-
         // targetAsset must be a TextAsset. FinishLoading runs after LoadFromString returns.
         fgCSVReader.LoadFromString((targetAsset as TextAsset).text, GetCell);
         FinishLoading();

@@ -49,7 +49,7 @@ public class TrueFalseMode : ModeBehavior
 
         // The fitter takes the texture's ratio. The forced canvas update applies it before
         // sizeDelta.x is read.
-        float aspectRatio = (float)base_Texture.width / (float)base_Texture.height;
+        float aspectRatio = (float)base_Texture.width / base_Texture.height;
         image.GetComponent<AspectRatioFitter>().aspectRatio = aspectRatio;
         Canvas.ForceUpdateCanvases();
 

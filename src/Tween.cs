@@ -21,8 +21,7 @@ public class Tween : MonoBehaviour
     public static void Bounce(Transform t, float amount, float duration)
     {
         t.DOScale(amount, duration).SetEase(Ease.OutBounce);
-        float f = 1f;
         // The delay makes the shrink start only after the grow finishes.
-        t.DOScale(f, duration).SetEase(Ease.Linear).SetDelay(duration);
+        t.DOScale(1f, duration).SetEase(Ease.Linear).SetDelay(duration);
     }
 }

@@ -132,7 +132,7 @@ public class ZoneGenerator : MonoBehaviour
         }
         texture2D = new Texture2D(base_Texture.width, base_Texture.height);
 
-        float aspectRatio = (float)base_Texture.width / (float)base_Texture.height;
+        float aspectRatio = (float)base_Texture.width / base_Texture.height;
         base_image.GetComponent<AspectRatioFitter>().aspectRatio = aspectRatio;
         Canvas.ForceUpdateCanvases();
 
@@ -257,7 +257,6 @@ public class ZoneGenerator : MonoBehaviour
             disp.Display(docElement);
 
             RectTransform rectTransform = newGameObject.GetComponent<RectTransform>();
-            Image newImage = newGameObject.GetComponent<Image>();
 
 
             // Converts texture pixels to rect units. For example, x 50 on a 500-pixel mask shown
@@ -301,7 +300,6 @@ public class ZoneGenerator : MonoBehaviour
 
             texture2D.Apply();
 
-            Rect rect = new Rect(0, 0, zone.width + 1, zone.height + 1);
             // Nothing keeps the zone's texture, so it is released here.
             Destroy(texture2D);
 
