@@ -103,7 +103,7 @@ public class ZoneGenerator : MonoBehaviour
         {
             obj.SetActive(false);
         }
-        StartCoroutine(Coroutine());
+        StartCoroutine(BuildZones());
     }
 
     public void HideZones()
@@ -117,7 +117,7 @@ public class ZoneGenerator : MonoBehaviour
     public RectTransform maxHeight;
     public RectTransform maxWidth;
 
-    IEnumerator Coroutine()
+    IEnumerator BuildZones()
     {
         Debug.Log("starting coroutine");
         Image base_image = DisplayDocument.Instance.base_image;
@@ -193,9 +193,9 @@ public class ZoneGenerator : MonoBehaviour
             {
                 for (int k = 0; k < mask_Texture.width; k++)
                 {
-                    Color baseColor = mask_Texture.GetPixel(k, j);
+                    Color maskColor = mask_Texture.GetPixel(k, j);
 
-                    if (CompareColors(targetColor, baseColor))
+                    if (CompareColors(targetColor, maskColor))
                     {
                         // No pixel yet marks an unset start, which is set by the first match.
                         if (zone.pixels.Count == 0)
@@ -248,15 +248,15 @@ public class ZoneGenerator : MonoBehaviour
             }
             yield return new WaitForEndOfFrame();
 
-            GameObject newGameObject = zone_objs[i];
+            GameObject zoneObject = zone_objs[i];
 
-            newGameObject.transform.SetParent(parent);
-            newGameObject.SetActive(true);
+            zoneObject.transform.SetParent(parent);
+            zoneObject.SetActive(true);
 
-            DisplayDocomentElement disp = newGameObject.GetComponent<DisplayDocomentElement>();
+            DisplayDocomentElement disp = zoneObject.GetComponent<DisplayDocomentElement>();
             disp.Display(docElement);
 
-            RectTransform rectTransform = newGameObject.GetComponent<RectTransform>();
+            RectTransform rectTransform = zoneObject.GetComponent<RectTransform>();
 
 
             // Converts texture pixels to rect units. For example, x 50 on a 500-pixel mask shown
@@ -269,18 +269,18 @@ public class ZoneGenerator : MonoBehaviour
             rectTransform.sizeDelta = new Vector2((zone.width + 1) * mask_RectWidth / mask_Texture.width, (zone.height + 1) * mask_RectHeight / mask_Texture.height);
 
 
-            Texture2D texture2D = new Texture2D(1, 1);
-            texture2D.SetPixel(0, 0, Color.clear);
-            texture2D.Reinitialize(zone.width + 1, zone.height + 1);
+            Texture2D zoneTexture = new Texture2D(1, 1);
+            zoneTexture.SetPixel(0, 0, Color.clear);
+            zoneTexture.Reinitialize(zone.width + 1, zone.height + 1);
 
-            texture2D.filterMode = FilterMode.Point;
+            zoneTexture.filterMode = FilterMode.Point;
 
             // Clearing everything first leaves non-zone pixels transparent.
-            for (int j = 0; j < texture2D.width; j++)
+            for (int j = 0; j < zoneTexture.width; j++)
             {
-                for (int k = 0; k < texture2D.height; k++)
+                for (int k = 0; k < zoneTexture.height; k++)
                 {
-                    texture2D.SetPixel(j, k, Color.clear);
+                    zoneTexture.SetPixel(j, k, Color.clear);
                 }
             }
 
@@ -295,17 +295,17 @@ public class ZoneGenerator : MonoBehaviour
                 int localX = pixel.x - zone.initX;
                 int localY = pixel.y - zone.initY;
 
-                texture2D.SetPixel(localX, localY, color);
+                zoneTexture.SetPixel(localX, localY, color);
             }
 
-            texture2D.Apply();
+            zoneTexture.Apply();
 
             // Nothing keeps the zone's texture, so it is released here.
-            Destroy(texture2D);
+            Destroy(zoneTexture);
 
             mask_image.gameObject.SetActive(false);
             // The zone is moved under the base image only after its position and size are set.
-            newGameObject.transform.SetParent(base_image.transform);
+            zoneObject.transform.SetParent(base_image.transform);
 
             // Yielding after each element spreads the work over several frames.
             yield return new WaitForEndOfFrame();
@@ -315,15 +315,15 @@ public class ZoneGenerator : MonoBehaviour
 
     }
 
-    bool CompareColors(Color targetColor, Color baseColor)
+    bool CompareColors(Color targetColor, Color maskColor)
     {
         // Each channel must be within colorThreshold. The default 0.05 is about 13 of 255.
-        bool rComp = targetColor.r >= baseColor.r - colorThreshold && targetColor.r <= baseColor.r + colorThreshold;
-        bool gComp = targetColor.g >= baseColor.g - colorThreshold && targetColor.g <= baseColor.g + colorThreshold;
-        bool bComp = targetColor.b >= baseColor.b - colorThreshold && targetColor.b <= baseColor.b + colorThreshold;
+        bool rComp = targetColor.r >= maskColor.r - colorThreshold && targetColor.r <= maskColor.r + colorThreshold;
+        bool gComp = targetColor.g >= maskColor.g - colorThreshold && targetColor.g <= maskColor.g + colorThreshold;
+        bool bComp = targetColor.b >= maskColor.b - colorThreshold && targetColor.b <= maskColor.b + colorThreshold;
 
 
         // Pixels with alpha of 0.9 or less never match.
-        return rComp && gComp && bComp && (baseColor.a > 0.9f);
+        return rComp && gComp && bComp && (maskColor.a > 0.9f);
     }
 }
