@@ -9,7 +9,7 @@ public class Timer : MonoBehaviour
     float timer;
     public float maxTime = 10;
 
-    float initScale;
+    float initWidth;
     public RectTransform rectTransform;
 
     public bool counting;
@@ -25,7 +25,7 @@ public class Timer : MonoBehaviour
     private void Start()
     {
         // This is the full bar width. The bar shrinks as timer / maxTime, so 4 s of 10 gives 40%.
-        initScale = rectTransform.sizeDelta.x;
+        initWidth = rectTransform.sizeDelta.x;
         ResetTimer();
     }
 
@@ -81,7 +81,7 @@ public class Timer : MonoBehaviour
     void UpdateUI()
     {
         float s = timer / maxTime;
-        Vector2 size = new Vector2(s * initScale, rectTransform.sizeDelta.y);
+        Vector2 size = new Vector2(s * initWidth, rectTransform.sizeDelta.y);
         rectTransform.sizeDelta = size;
     }
 
